@@ -48,6 +48,13 @@ public class LazyFloodFill : NetworkBehaviour
 
     GameObject localPlayer;
 
+    // What the networking library's build step generates for each [SyncVar] field it sets.
+    public int Networksize { get => size; set => size = value; }
+    public string NetworkworldName { get => worldName; set => worldName = value; }
+    public int Networkseed { get => seed; set => seed = value; }
+    public bool NetworkLoadMap { get => LoadMap; set => LoadMap = value; }
+    public string NetworkfilePath { get => filePath; set => filePath = value; }
+
 
     /// <summary>
     /// Order matters: world name must be set before JsonReader builds the settings path, and size
