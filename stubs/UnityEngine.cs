@@ -47,41 +47,35 @@ namespace UnityEngine
             return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()).ToArray();
         }
 
-        // Copies the object with its children and its components' serialized fields; a reference to
-        // a part of the copied hierarchy points at its copy.
         static GameObject Clone(GameObject original)
         {
-            var copies = new Dictionary<Object, Object>();
-            GameObject clone = CopyTree(original, null, copies);
+            GameObject clone = CopyTree(original, null);
             clone.name = original.name + "(Clone)";
-            foreach (var (source, copy) in copies)
+            return clone;
+        }
+
+        // Copies the object with its children and its components' serialized fields.
+        static GameObject CopyTree(GameObject original, Transform parent)
+        {
+            var copy = new GameObject(original.name) { activeSelf = original.activeSelf };
+            foreach (Component component in original.components)
             {
-                for (Type type = source.GetType(); type != typeof(Object); type = type.BaseType)
+                Component copied = copy.Add((Component)Activator.CreateInstance(component.GetType()));
+                for (Type type = component.GetType(); type != typeof(Object); type = type.BaseType)
                 {
                     foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         if ((field.IsPublic || field.IsDefined(typeof(SerializeField))) && !field.IsDefined(typeof(NonSerializedAttribute)))
                         {
-                            object value = field.GetValue(source);
-                            field.SetValue(copy, value is Object part && copies.TryGetValue(part, out Object partCopy) ? partCopy : value);
+                            field.SetValue(copied, field.GetValue(component));
                         }
                     }
                 }
             }
-            return clone;
-        }
-
-        static GameObject CopyTree(GameObject original, Transform parent, Dictionary<Object, Object> copies)
-        {
-            var copy = new GameObject(original.name) { activeSelf = original.activeSelf };
-            foreach (Component component in original.components)
-            {
-                copies[component] = copy.Add((Component)Activator.CreateInstance(component.GetType()));
-            }
             copy.transform.SetParent(parent);
             foreach (Transform child in original.transform.children)
             {
-                CopyTree(child.gameObject, copy.transform, copies);
+                CopyTree(child.gameObject, copy.transform);
             }
             return copy;
         }
