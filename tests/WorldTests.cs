@@ -34,7 +34,7 @@ public class WorldTests : EngineTest
         byte[] mapa = File.ReadAllBytes(Worlds("nuevo.bin"));
         Assert.Equal(new byte[] { 0x1f, 0x8b }, mapa.Take(2));
         Assert.All(new[] { "WaterMap", "Nature", "NatureNotColliderUp" }, m => Assert.NotEmpty(GameObject.Find(m).GetComponent<Tilemap>().cells));
-        Assert.True(Tiles(Biomas).Count() > 400 * 400);
+        Assert.True(Tiles(Biomas).Count > 400 * 400);
         Assert.Contains("NavMeshSurface NavMesh: navigation baked", Log);
         Transform[] arboles = Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.name == "Tree(Clone)").ToArray();
         Assert.Equal(5, arboles.Length);
@@ -46,17 +46,17 @@ public class WorldTests : EngineTest
     public void SameSeedGivesSameTilesAndSavedWorldLoadsFromItsFile()
     {
         Jugar("semilla", "false", 1, 7);
-        HashSet<string> primero = Tiles(Program.Mapas);
+        HashSet<string> primero = Tiles(Program.Mapas), biomas = Tiles(Biomas);
         Jugar("semilla", "false", 1, 7);
         Assert.True(primero.SetEquals(Tiles(Program.Mapas)));
 
         Jugar("otra", "false", 1, 8);
-        Assert.False(primero.SetEquals(Tiles(Biomas)));
+        Assert.False(biomas.SetEquals(Tiles(Biomas)));
 
         DateTime escrito = File.GetLastWriteTimeUtc(Worlds("semilla.bin"));
         LazyFloodFill cargado = Jugar("semilla", "true", 1, 8);
         Assert.True(cargado.LoadMap);
-        Assert.True(primero.Where(t => Biomas.Any(t.StartsWith)).ToHashSet().SetEquals(Tiles(Biomas)));
+        Assert.True(biomas.SetEquals(Tiles(Biomas)));
         Assert.Equal(escrito, File.GetLastWriteTimeUtc(Worlds("semilla.bin")));
         Assert.Equal("false", PlayerPrefs.GetString("Loading"));
     }
