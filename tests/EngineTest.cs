@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.Tilemaps;
 using Xunit;
 
 // The stand-ins hold static state (scene, time, prefs), so tests run one at a time.
@@ -24,6 +27,14 @@ public abstract class EngineTest : IDisposable
     protected string Log => output.ToString();
 
     protected static string Worlds(string file) => Path.Combine(Application.dataPath, "Worlds", file);
+
+    protected static readonly string[] Biomas = Program.Mapas.Take(6).ToArray();
+
+    // Every painted cell of the named tilemaps, with its tile.
+    protected static HashSet<string> Tiles(IEnumerable<string> mapas)
+    {
+        return mapas.SelectMany(m => GameObject.Find(m).GetComponent<Tilemap>().cells.Select(c => m + c.Key + c.Value.name)).ToHashSet();
+    }
 
     public void Dispose()
     {

@@ -1,8 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Tilemaps;
 using Xunit;
 
 public class MenuTests : EngineTest
@@ -36,7 +36,7 @@ public class MenuTests : EngineTest
         PlayerPrefs.SetString("Loading", "false");
         Program.EscenaGame(1, 3);
         Engine.RunFrames(1);
-        string[] guardado = Program.Mapas.Take(6).Select(m => string.Join(";", GameObject.Find(m).GetComponent<Tilemap>().cells)).ToArray();
+        HashSet<string> guardado = Tiles(Biomas);
         PlayerPrefs.SetString("MapName", "otro");
 
         Program.EscenaMainMenu();
@@ -50,7 +50,7 @@ public class MenuTests : EngineTest
         LazyFloodFill mundo = Program.EscenaGame(1, 4);
         Engine.RunFrames(1);
         Assert.True(mundo.LoadMap);
-        Assert.Equal(guardado, Program.Mapas.Take(6).Select(m => string.Join(";", GameObject.Find(m).GetComponent<Tilemap>().cells)));
+        Assert.True(guardado.SetEquals(Tiles(Biomas)));
         Assert.Single(Directory.GetFiles(Path.Combine(Application.dataPath, "Worlds")));
     }
 

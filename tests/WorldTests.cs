@@ -9,8 +9,6 @@ using Object = UnityEngine.Object;
 
 public class WorldTests : EngineTest
 {
-    static readonly string[] Biomas = Program.Mapas.Take(6).ToArray();
-
     static LazyFloodFill Jugar(string mapName, string loading, int playerId, int seed)
     {
         PlayerPrefs.SetString("MapName", mapName);
@@ -18,11 +16,6 @@ public class WorldTests : EngineTest
         LazyFloodFill mundo = Program.EscenaGame(playerId, seed);
         Engine.RunFrames(1);
         return mundo;
-    }
-
-    static HashSet<string> Tiles(IEnumerable<string> mapas)
-    {
-        return mapas.SelectMany(m => GameObject.Find(m).GetComponent<Tilemap>().cells.Select(c => m + c.Key + c.Value.name)).ToHashSet();
     }
 
     [Fact]
