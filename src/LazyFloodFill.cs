@@ -258,7 +258,8 @@ public class LazyFloodFill : NetworkBehaviour
     }
     /// <summary>
     /// File.Create overwrites any existing map with the same world name. Each chunk is written by
-    /// BinaryWriter with its length prefix, so chunk boundaries never split the data on read.
+    /// BinaryWriter with its length prefix, so chunk boundaries never split the data on read. A
+    /// failed write is logged and rethrown, so Start never reads back a missing or stale map.
     /// </summary>
     private void WriteToFile(string filePath, string data)
     {
@@ -280,6 +281,7 @@ public class LazyFloodFill : NetworkBehaviour
         catch (Exception ex)
         {
             Debug.LogError("Error al comprimir y escribir en el archivo: " + ex.Message);
+            throw;
         }
     }
 

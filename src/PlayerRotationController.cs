@@ -21,7 +21,8 @@ public class PlayerRotationController : NetworkBehaviour
         if(isOwned){
             if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Game"){
                 Cursor.visible = false;
-            }else if (Input.GetKey(KeyCode.Escape))
+            }
+            if (Input.GetKey(KeyCode.Escape))
             {
                 Cursor.visible = true;
             }

@@ -29,6 +29,11 @@ public class PlayerTests : EngineTest
         Engine.RunFrames(1);
         Assert.Equal(2.4f, puntero.position.x, 3);
         Assert.Contains("Mouse at the player position", Log);
+
+        Input.heldKeys.Add(KeyCode.Escape);
+        Engine.RunFrames(1);
+        Input.heldKeys.Clear();
+        Assert.True(Cursor.visible);
     }
 
     [Fact]

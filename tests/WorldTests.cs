@@ -33,6 +33,14 @@ public class WorldTests : EngineTest
         Assert.Equal(5, arboles.Length);
         Assert.All(arboles, t => Assert.InRange(t.position.x, 0, 49));
         Assert.Equal(3, Object.FindObjectsOfType<Transform>().Count(t => t.gameObject.name == "Rock(Clone)"));
+
+        // Held open by a reader, the old map cannot be rewritten, and it is not loaded in its place.
+        using (File.OpenRead(Worlds("nuevo.bin")))
+        {
+            Jugar("nuevo", "false", 1, 8);
+        }
+        Assert.Contains("Error al comprimir y escribir en el archivo", Log);
+        Assert.Empty(Tiles(Biomas));
     }
 
     [Fact]
