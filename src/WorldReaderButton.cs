@@ -3,10 +3,10 @@ using UnityEngine;
 
 public class WorldReaderButton : MonoBehaviour
 {   
-    public void SelectWorld(bool wat)
+    public void SelectWorld(bool seleccionar)
     {  
-        Debug.Log(wat);
-        if(wat){
+        Debug.Log(seleccionar);
+        if(seleccionar){
             
             GameObject LManager= GameObject.Find("LobbyController");
             string carpetaPath = Path.Combine(Application.dataPath, "Worlds");
