@@ -48,13 +48,6 @@ public class LazyFloodFill : NetworkBehaviour
 
     GameObject localPlayer;
 
-    // What the networking library's build step generates for each [SyncVar] field it sets.
-    public int Networksize { get => size; set => size = value; }
-    public string NetworkworldName { get => worldName; set => worldName = value; }
-    public int Networkseed { get => seed; set => seed = value; }
-    public bool NetworkLoadMap { get => LoadMap; set => LoadMap = value; }
-    public string NetworkfilePath { get => filePath; set => filePath = value; }
-
 
     /// <summary>
     /// Order matters: world name must be set before JsonReader builds the settings path, and size
@@ -63,7 +56,7 @@ public class LazyFloodFill : NetworkBehaviour
     void Awake()
     {
         Debug.Log("Lazy is now Awake!");
-        NetworkworldName = PlayerPrefs.GetString("MapName", "newWorld");
+        worldName = PlayerPrefs.GetString("MapName", "newWorld");
         localPlayer = GameObject.Find("LocalGamePlayer");
         // Only the player whose PlayerIDNumber is 1 reads the settings file; others keep the
         // synced values.
@@ -71,13 +64,13 @@ public class LazyFloodFill : NetworkBehaviour
         {
             JsonReader();
         }
-        NetworkLoadMap =  bool.Parse(PlayerPrefs.GetString("Loading", "false"));
+        LoadMap =  bool.Parse(PlayerPrefs.GetString("Loading", "false"));
 
         // Size is clamped to at least 400, so with size 400 Iter becomes 50 smoothing passes (400
         // * 0.125).
         if (size < 400)
         {
-            Networksize = 400;
+            size = 400;
         }
         Iter = Mathf.RoundToInt(size * 0.125f);
     }
@@ -100,12 +93,12 @@ public class LazyFloodFill : NetworkBehaviour
         // new map.
         if(!ChequearExistencia(Path.Combine(Application.dataPath, "Worlds"), extension) && LoadMap)
         {
-            NetworkLoadMap = false;
+            LoadMap = false;
         } 
 
         if (LoadMap == false)
         {
-            NetworkfilePath = CrearCarpeta(extension);
+            filePath = CrearCarpeta(extension);
             WriteToFile(filePath, GenerateMap()); 
             Debug.Log("Archivo creado en: " + filePath);
         }
@@ -113,7 +106,7 @@ public class LazyFloodFill : NetworkBehaviour
         if (LoadMap == true)
         {
             // Loading only needs the path; the file is expected to exist from a previous run.
-            NetworkfilePath = CrearCarpeta(extension);
+            filePath = CrearCarpeta(extension);
         }
 
         Debug.Log("variables post creacion: size = " + size + Environment.NewLine
@@ -188,15 +181,15 @@ public class LazyFloodFill : NetworkBehaviour
             Dictionary<string, string> loadedData = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(md));
             if (loadedData.ContainsKey("size"))
             {
-                Networksize = int.Parse(loadedData["size"]);
+                size = int.Parse(loadedData["size"]);
             }
             if (loadedData.ContainsKey("wrldName"))
             {
-                NetworkworldName = loadedData["wrldName"];
+                worldName = loadedData["wrldName"];
             }
             if (loadedData.ContainsKey("seed"))
             {
-                Networkseed = int.Parse(loadedData["seed"]);
+                seed = int.Parse(loadedData["seed"]);
             }
             Debug.Log(string.Format("Se leyó el Json correctamente con los valores: size={0}, worldname={1}, seed={2}", size, worldName, seed));
                 
