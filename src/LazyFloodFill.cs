@@ -150,7 +150,7 @@ public class LazyFloodFill : NetworkBehaviour
     /// </summary>
     public void JsonCreate()
     {
-        var md = CrearCarpeta(".json");
+        var jsonPath = CrearCarpeta(".json");
         var jsonData = new Dictionary<string, string>
         {
             { "size", size.ToString() },
@@ -162,8 +162,8 @@ public class LazyFloodFill : NetworkBehaviour
         string jsonString = JsonConvert.SerializeObject(jsonData, Formatting.Indented);
 
         Debug.LogWarning("La entrada de jsonData es: " + jsonString);
-        File.WriteAllText(md, jsonString);
-        Debug.Log("El path del json se creó en: " + md);
+        File.WriteAllText(jsonPath, jsonString);
+        Debug.Log("El path del json se creó en: " + jsonPath);
         
     }
 
@@ -171,14 +171,14 @@ public class LazyFloodFill : NetworkBehaviour
     public void JsonReader()
     {
 
-        var md = CrearCarpeta(".json");
-        Debug.Log("leo = " + md + "y la existencia es = " + File.Exists(md));
+        var jsonPath = CrearCarpeta(".json");
+        Debug.Log("leo = " + jsonPath + "y la existencia es = " + File.Exists(jsonPath));
 
         // Missing file or missing keys leave the current synced values unchanged; int.Parse throws
         // on a non-numeric value.
-        if (File.Exists(md))
+        if (File.Exists(jsonPath))
         {
-            Dictionary<string, string> loadedData = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(md));
+            Dictionary<string, string> loadedData = JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(jsonPath));
             if (loadedData.ContainsKey("size"))
             {
                 size = int.Parse(loadedData["size"]);
