@@ -89,7 +89,7 @@ public static class Program
 
     static void ImprimirMundo(LazyFloodFill mundo)
     {
-        Console.WriteLine($"world {PlayerPrefs.GetString("MapName")}, seed {mundo.seed}, size {mundo.size}, loaded from file: {mundo.LoadMap}");
+        Console.WriteLine($"world {typeof(LazyFloodFill).GetField("worldName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mundo)}, seed {mundo.seed}, size {mundo.size}, loaded from file: {mundo.LoadMap}");
         Console.WriteLine("tiles: " + string.Join(", ", Mapas.Select(m => m + " " + GameObject.Find(m).GetComponent<Tilemap>().cells.Count)));
     }
 
